@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-using ParadoxNotion.Serialization;
 
 public class LeavesScene : MonoBehaviour {
     AsyncOperation a;

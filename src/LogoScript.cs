@@ -1,5 +1,4 @@
 using UnityEngine;
-using ParadoxNotion.Serialization;
 
 public class LogoScript : MonoBehaviour {
     public bool animate;
