@@ -3,6 +3,7 @@
 // state as a finished clip would, and read what the scripts logged.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 namespace StandIn
@@ -47,5 +48,27 @@ namespace StandIn
         }
 
         public static void SetAnimatorState(GameObject g, string state) => g.GetComponent<Animator>().Play(state);
+
+        /// <summary>Adds a component whose saved values are set before its Awake, as loading a scene does.</summary>
+        public static T AddComponent<T>(GameObject g, Action<T> setup) where T : Component
+        {
+            T c = (T)Engine.Create(typeof(T), g);
+            setup?.Invoke(c);
+            Engine.Awaken(c);
+            return c;
+        }
+
+        /// <summary>What a UI button's click does: runs the public method of that name on the object's scripts.</summary>
+        public static int Click(GameObject g, string method)
+        {
+            int called = 0;
+            foreach (MonoBehaviour mb in g.GetComponents<MonoBehaviour>())
+                if (mb.GetType().GetMethod(method, Type.EmptyTypes) is MethodInfo m && m.IsPublic)
+                {
+                    Engine.Call(mb, method);
+                    called++;
+                }
+            return called;
+        }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's 2D physics: Rigidbody2D, the colliders, PlatformEffector2D, Collision2D,
-// RaycastHit2D, LayerMask and Physics2D. Plain: bodies fall and move by their velocity; a moving body that
-// overlaps a solid collider without a moving body is pushed out and loses the speed into it (a one-way platform
+// RaycastHit2D, LayerMask and Physics2D. Plain: bodies that are not kinematic fall and move by their velocity; such
+// a body that overlaps a solid collider without one is pushed out and loses the speed into it (a one-way platform
 // only from above); overlapping colliders get trigger or collision messages; casts are exact for boxes and points.
 // No rotation from physics, no friction, no bounce, no forces between moving bodies.
 using System;
@@ -140,8 +140,9 @@ namespace UnityEngine
             foreach (Rigidbody2D r in bodies)
             {
                 before[r] = Bottom(r);
-                if (!r.isKinematic) r.velocity += gravity * r.gravityScale * dt;
-                if (r.velocity.sqrMagnitude > 0) r.transform.position += (Vector3)(r.velocity * dt);
+                if (r.isKinematic) continue;
+                r.velocity += gravity * r.gravityScale * dt;
+                r.transform.position += (Vector3)(r.velocity * dt);
             }
             List<Collider2D> all = ActiveColliders();
             var owner = all.ToDictionary(c => c, c => c.attachedRigidbody);
