@@ -322,7 +322,7 @@ namespace UnityEngine
             for (Type t = from.GetType(); t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsNotSerialized || (!f.IsPublic && t.Assembly != stand)) continue;
+                    if (!f.IsPublic && t.Assembly != stand) continue;
                     f.SetValue(to, CopyValue(f.GetValue(from), map));
                 }
             if (from is Behaviour b) ((Behaviour)to).enabled = b.enabled;
