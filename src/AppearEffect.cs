@@ -4,7 +4,7 @@ public class AppearEffect : Effect {
 
     public AppearEffect(float d)
     {
-        duration = d;
+        setDuration(d);
     }
 
     public override void onDuration()
@@ -13,8 +13,8 @@ public class AppearEffect : Effect {
         float alpha = 0;
 
         if(duration > 0) {
-            // Adding deltaTime/duration each frame raises alpha by 1 over duration seconds.
-            alpha = Time.deltaTime / this.duration;
+            // Adding deltaTime/startDuration each frame raises alpha by 1 over the effect's duration.
+            alpha = Time.deltaTime / this.startDuration;
         }
         else {
             // A duration of zero or less adds 0.1 per call, fully visible in 10 calls.
