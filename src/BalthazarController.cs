@@ -558,8 +558,9 @@ public class BalthazarController : Mob
 
     public void cleanBossFight()
     {
-        CatBoss cb = GameObject.Find("LinuxTheFatCat").GetComponent<CatBoss>();
-        if (cb.fightInitialized)
+        // A boss beaten in a loaded save is gone from the scene, with no fight to reset.
+        CatBoss cb = GameObject.Find("LinuxTheFatCat")?.GetComponent<CatBoss>();
+        if (cb != null && cb.fightInitialized)
         {
             GameObject.Find("LifeHeart1").GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Sprites/Enemies/CatBoss/catboss_life");
             GameObject.Find("LifeHeart2").GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Sprites/Enemies/CatBoss/catboss_life");
