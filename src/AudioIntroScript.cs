@@ -39,6 +39,7 @@ public class AudioIntroScript : MonoBehaviour {
                 // Looked up by name, so the fade applies to the "MusicAndSounds" object even when
                 // this is another instance.
                 GameObject.Find("MusicAndSounds").GetComponent<AudioIntroScript>().fadeOut = true;
+                GameObject.Find("MusicAndSounds").GetComponent<AudioIntroScript>().fadeIn = false;
                 SceneManager.LoadScene("MainMenu");
             }
         }
