@@ -91,9 +91,9 @@ public class BaseUI : MonoBehaviour {
 		for (int x = 0; x < texture.width; x++) {
 			for (int y = 0; y < texture.height; y++) {
 
-				// Rows and columns 0–3 and the last three get the opaque border. With width 100,
-				// the inner columns are 4 to 96.
-				if(x>3 && y>3 && x<texture.width-3 && y<texture.height-3)
+				// Rows and columns 0–3 and the last four get the opaque border. With width 100,
+				// the inner columns are 4 to 95.
+				if(x>3 && y>3 && x<texture.width-4 && y<texture.height-4)
 					texture.SetPixel(x, y, new Color(0.0f,0.0f,0.0f,0.5f));
 				else
 					texture.SetPixel(x, y, new Color(0.7725490f,0.4666667f,0.2078431f,1.0f));
