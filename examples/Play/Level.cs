@@ -197,7 +197,8 @@ namespace Play
             GameObject rope = Make.Object(name, x, y, world);
             Make.Sprite(rope, 0.15f, 0.15f);
             Make.Box(rope, 0.3f, length, true, 0, -length / 2);
-            Make.Object("LineTip", x, y - length, rope.transform);
+            // The toy at the end hangs below the grab box, so a dog caught at the box's end is above the tip and can climb.
+            Make.Object("LineTip", x, y - length - 0.5f, rope.transform);
             Make.Add<ToyLine>(rope, t => { t.pendulum = pendulum; t.rotationSpeed = speed; t.smartsDrainRate = 0.01f; });
         }
 
