@@ -242,7 +242,8 @@ namespace Play
             Make.Sprite(cat, 0.8f, 0.6f);
             Make.Add<Animator>(cat);
             Make.Body(cat);
-            Make.Box(cat, 0.8f, 0.6f);
+            // The box sits a little below the pivot, as the body's does, so the wall probe (the box's height about the pivot) clears the floor.
+            Make.Box(cat, 0.8f, 0.6f, false, 0, -0.05f);
             GameObject attack = Make.Object("AttackCollider", x, 4.3f, cat.transform);
             Make.Box(attack, 0.6f, 0.5f, true, 0.5f, 0, false);
             Make.Add<StandardAttack>(attack);
