@@ -197,7 +197,8 @@ namespace Play
             GameObject rope = Make.Object(name, x, y, world);
             Make.Sprite(rope, 0.15f, 0.15f);
             Make.Box(rope, 0.3f, length, true, 0, -length / 2);
-            Make.Object("LineTip", x, y - length, rope.transform);
+            // The toy at the end hangs below the grab box, so a dog caught at the box's end is above the tip and can climb.
+            Make.Object("LineTip", x, y - length - 0.5f, rope.transform);
             Make.Add<ToyLine>(rope, t => { t.pendulum = pendulum; t.rotationSpeed = speed; t.smartsDrainRate = 0.01f; });
         }
 
@@ -241,7 +242,8 @@ namespace Play
             Make.Sprite(cat, 0.8f, 0.6f);
             Make.Add<Animator>(cat);
             Make.Body(cat);
-            Make.Box(cat, 0.8f, 0.6f);
+            // The box sits a little below the pivot, as the body's does, so the wall probe (the box's height about the pivot) clears the floor.
+            Make.Box(cat, 0.8f, 0.6f, false, 0, -0.05f);
             GameObject attack = Make.Object("AttackCollider", x, 4.3f, cat.transform);
             Make.Box(attack, 0.6f, 0.5f, true, 0.5f, 0, false);
             Make.Add<StandardAttack>(attack);
