@@ -30,12 +30,11 @@ public class HouseDustinMeetingBehaviour : MonoBehaviour {
                 if (Mathf.Abs(collision.gameObject.GetComponent<Rigidbody2D>().velocity.y) <= 0.01f)
                 {
                     d.metBalthazar();
-                    scenePlaying = true;
-                    // Past the last scene, scenePlaying is still set but activeScene keeps the
-                    // previous, already ended scene, so Update clears the flag on the next
-                    // grounded frame.
+                    // Past the last scene nothing is set, so no scene plays again (and a game
+                    // continued after it has no activeScene at all).
                     if (whichScene < scenes.Count)
                     {
+                        scenePlaying = true;
                         activeScene = scenes[whichScene];
                         whichScene++;
                     }
