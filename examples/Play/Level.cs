@@ -88,8 +88,9 @@ namespace Play
             GameObject victory = Ui("VictoryButton");
             Make.Add<Button>(victory, b => b.enabled = false);
             Make.Add<Image>(victory, b => b.enabled = false);
-            Make.Add<Outline>(victory, b => b.enabled = false);
+            // Shadow before Outline (an Outline is a Shadow): FridgePortal's GetComponent<Shadow>() must find the Shadow.
             Make.Add<Shadow>(victory, b => b.enabled = false);
+            Make.Add<Outline>(victory, b => b.enabled = false);
             Make.Text(Make.Object("ButtonText", 0, 0, victory.transform), "Back to the real world", false);
             GameObject patreon = Ui("PatreonButton");
             Make.Add<Image>(patreon);
