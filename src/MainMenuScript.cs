@@ -8,6 +8,11 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class MainMenuScript : MonoBehaviour {
 
+    // The intro hides the cursor; the menu's buttons need it.
+    void Start () {
+        Cursor.visible = true;
+    }
+
     public void NewGame () {
         SceneManager.LoadScene("GameplayScene");
     }

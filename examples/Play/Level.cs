@@ -285,8 +285,9 @@ namespace Play
         /// <summary>The arena between x 345 and 372, its door, and the boss's parts; the camera keeps to 348-365 there.</summary>
         static void Arena(Transform world)
         {
-            GameObject init = Make.Object("BossFightInitializer", 346, 7, world);
-            Make.Box(init, 1, 8, true);
+            // The trigger reaches over BossFightHydrant, so a game continued there begins the fight.
+            GameObject init = Make.Object("BossFightInitializer", 348.5f, 7, world);
+            Make.Box(init, 6, 8, true);
             Make.Add<CatBossInitializer>(init);
             Hydrant("BossFightHydrant", 349, world, 4, true);
             BallHidingPlace("ArenaBallHidingPlace", 351, world);

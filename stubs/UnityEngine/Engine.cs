@@ -42,6 +42,7 @@ namespace UnityEngine
             Physics2D.Reset();
             Time.Reset();
             Input.Reset();
+            Random.InitState(1);
             activeScene = "";
             accumulator = 0;
             quitRequested = false;
