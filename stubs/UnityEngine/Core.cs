@@ -58,9 +58,7 @@ namespace UnityEngine
 
         public Transform transform => transformRef;
         public GameObject gameObject => this;
-        public bool activeSelf => activeSelfFlag;
         public bool activeInHierarchy => activeSelfFlag && (transformRef.parentRef == null || transformRef.parentRef.gameObject.activeInHierarchy);
-        public void SetActive(bool value) => activeSelfFlag = value;
 
         public T GetComponent<T>() => (T)(object)components.FirstOrDefault(c => c is T && !c.destroyed);
         public Component GetComponent(Type t) => components.FirstOrDefault(c => t.IsInstanceOfType(c) && !c.destroyed);

@@ -154,7 +154,6 @@ namespace UnityEngine
             values = new Dictionary<string, object>(source.values);
         }
         public void SetTextureOffset(string name, Vector2 offset) => values[name + "_ST"] = offset;
-        public Vector2 GetTextureOffset(string name) => values.TryGetValue(name + "_ST", out object v) ? (Vector2)v : Vector2.zero;
         public void SetFloat(string name, float value) => values[name] = value;
         public float GetFloat(string name) => values.TryGetValue(name, out object v) ? (float)v : 0;
         public void SetVector(string name, Vector4 value) => values[name] = value;

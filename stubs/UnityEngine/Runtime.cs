@@ -13,8 +13,6 @@ namespace UnityEngine
     {
         static float frameDelta, unscaledFrameDelta;
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
-        public static int frameCount { get; private set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
         /// <summary>The fixed step inside FixedUpdate and physics callbacks, else the scaled frame time.</summary>
@@ -26,14 +24,11 @@ namespace UnityEngine
             unscaledFrameDelta = realSeconds;
             frameDelta = realSeconds * timeScale;
             time += frameDelta;
-            unscaledTime += realSeconds;
-            frameCount++;
         }
 
         internal static void Reset()
         {
-            time = unscaledTime = frameDelta = unscaledFrameDelta = 0;
-            frameCount = 0;
+            time = frameDelta = unscaledFrameDelta = 0;
             fixedDeltaTime = 0.02f;
             timeScale = 1f;
         }
