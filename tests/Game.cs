@@ -22,11 +22,13 @@ namespace Tests
         public static GameObject Find(string name) => GameObject.Find(name);
         public static T Get<T>(string name) => GameObject.Find(name).GetComponent<T>();
         public static void Run(int frames, params KeyCode[] keys) => Host.RunFrames(frames, keys);
-        /// <summary>Runs frames until the condition holds, at most max of them.</summary>
-        public static void RunUntil(System.Func<bool> condition, int max = 200, params KeyCode[] keys)
+        /// <summary>Runs frames until the condition holds, at most max of them, and says how many it ran.</summary>
+        public static int RunUntil(System.Func<bool> condition, int max = 200, params KeyCode[] keys)
         {
-            for (int i = 0; i < max && !condition(); i++) Host.RunFrames(1, keys);
+            int frames = 0;
+            for (; frames < max && !condition(); frames++) Host.RunFrames(1, keys);
             Assert.True(condition());
+            return frames;
         }
 
         public static BalthazarController Balthazar => Get<BalthazarController>("Balthazar");

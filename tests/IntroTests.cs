@@ -16,11 +16,6 @@ namespace Tests
         static void Anim(string name, string state) => Host.SetAnimatorState(Find(name), state);
         static void Click(string method) => Host.Click(Find("MainMenu"), method);
 
-        static void RunUntil(System.Func<bool> done, int most = 1000)
-        {
-            for (int i = 0; i < most && !done(); i++) Run(1);
-        }
-
         [Fact]
         public void OpeningRunsFromTheBirdThroughTheCrashToTheSecondScene()
         {
@@ -59,10 +54,10 @@ namespace Tests
             float gap = Mathf.Abs(dustin.transform.position.x - (Find("Van").transform.position.x - 1.5f));
             Assert.Equal(gap / dustin.startingVanDistance, Time.timeScale, 0.03);
             CrashBG crash = Get<CrashBG>("CrashBG");
-            RunUntil(() => crash.crash);
+            RunUntil(() => crash.crash, 1000);
             Assert.True(Time.timeScale < 0.015f && dustin.timeSinceSlow < 5);
 
-            RunUntil(() => crash.crashDone);
+            RunUntil(() => crash.crashDone, 1000);
             Assert.True(Find("Dustin") == null || !Sprite("Dustin").enabled);
             Assert.True(Sprite("DustinAfter").enabled && Sprite("BalthazarSniffing").enabled);
             Assert.True(Get<Animator>("BalthazarSniffing").GetBool("Sniffing"));
@@ -86,7 +81,7 @@ namespace Tests
             Anim("Dustin", "Idle");
             DustinScript dustin = Get<DustinScript>("Dustin");
             CrashBG crash = Get<CrashBG>("CrashBG");
-            RunUntil(() => crash.crash);
+            RunUntil(() => crash.crash, 1000);
             Assert.InRange(dustin.timeSinceSlow, 5f, 5.05f);
             Assert.True(Time.timeScale > 0.015f);
         }
@@ -119,7 +114,7 @@ namespace Tests
 
             DustinRoomScene room = Get<DustinRoomScene>("MainCamera");
             Twirl twirl = Get<Twirl>("MainCamera");
-            RunUntil(() => room.sceneTime > 1.5f);
+            RunUntil(() => room.sceneTime > 1.5f, 1000);
             Assert.Equal(1, twirl.angle);
             Run(10);
             Assert.Equal(11, twirl.angle);

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Xunit;
 using static Tests.Game;
@@ -9,13 +8,6 @@ namespace Tests
     public class ToyTests
     {
         const float Gravity = 9.81f * 0.02f;
-
-        static int Until(Func<bool> done)
-        {
-            int frames = 0;
-            for (; !done() && frames < 400; frames++) Run(1);
-            return frames;
-        }
 
         static bool Playing(string name) => Get<ParticleSystem>(name).isPlaying;
 
@@ -81,9 +73,9 @@ namespace Tests
             Run(1);
             Assert.Equal(0, b.smarts);
             Scare s = Get<Scare>("Scare");
-            Until(() => s.emission);
-            Assert.InRange(Until(() => !s.emission), 150, 153);
-            Assert.InRange(Until(() => s.emission), 150, 153);
+            RunUntil(() => s.emission, 400);
+            Assert.InRange(RunUntil(() => !s.emission, 400), 150, 153);
+            Assert.InRange(RunUntil(() => s.emission, 400), 150, 153);
             Run(30, KeyCode.LeftArrow);
             Assert.False(Playing("ScareParticles"));
         }
@@ -132,11 +124,11 @@ namespace Tests
             BalthazarController b = LevelWithBalthazarAt(126, 4.4f);
             HotBath bath = Get<HotBath>("HotBath");
             SpriteRenderer wave = Get<SpriteRenderer>("WaveEffect");
-            Until(() => bath.emission);
+            RunUntil(() => bath.emission, 400);
             Assert.True(wave.enabled);
             Run(50);
             Assert.Equal(3 * (1 - bath.emitCounter / 2), wave.transform.localScale.x, 3);
-            Until(() => !bath.emission);
+            RunUntil(() => !bath.emission, 400);
             Assert.False(wave.enabled);
             b.smarts = 0;
             Run(2);
