@@ -63,6 +63,8 @@ public class BallHidingPlace : MonoBehaviour {
     {
         foreach(GameObject g in GameObject.FindGameObjectsWithTag("Ball"))
         {
+            // A held ball is let go first, so Balthazar stops holding it.
+            if (g.GetComponent<ToyBall>().held) g.GetComponent<ToyBall>().balthazarReleasesBall();
             g.GetComponent<ToyBall>().reverseAttraction();
             Destroy(g);
         }

@@ -30,8 +30,9 @@ public class MainMenuScript : MonoBehaviour {
         }
         GameObject g = new GameObject("LoadGameData");
         LoadGameData gameData = g.AddComponent<LoadGameData>();
-        DontDestroyOnLoad(g);
         gameData.load();
+        // Kept only once the save has loaded, so a failed continue leaves nothing for the next game.
+        DontDestroyOnLoad(g);
         // A save made in the hard scene holds difficulty -1.
         if (gameData.b.difficulty == -1)
         {

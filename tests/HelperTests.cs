@@ -54,7 +54,7 @@ namespace Tests
 
             GameObject c = Blank("C", 0, 1, 3, 1);
             Helpers.linearContinuousLoop(cam, c, new Vector3(1000, 0, 0));
-            Helpers.linearContinuousLoop(cam, c, new Vector3(1000, 0, 0));
+            Helpers.linearContinuousLoop(cam, c, new Vector3(100, 0, 0), 0.01f);
             Assert.Single(GameObject.FindGameObjectsWithTag("Untagged"), g => g.name == "C_LOOP");
             Assert.Equal(2, c.transform.position.x, 4);
             Assert.Equal(-1, Find("C_LOOP").transform.position.x, 4);

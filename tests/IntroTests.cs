@@ -189,6 +189,11 @@ namespace Tests
             Assert.Equal("MainMenu", Scene);
             Assert.Null(Find("LoadGameData"));
             Assert.Empty(Host.Exceptions);
+            File.WriteAllText("balthazar.s", "");
+            Click("ContinueGame");
+            File.Delete("balthazar.s");
+            Run(1);
+            Assert.Equal("MainMenu", Scene);
             Click("NewGameHard");
             Run(1);
             Assert.Equal("GameplaySceneHard", Scene);

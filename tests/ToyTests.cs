@@ -260,6 +260,12 @@ namespace Tests
             Assert.Equal(0.453f, ball.transform.localPosition.x);
             Run(1, KeyCode.LeftArrow);
             Assert.Equal(-0.453f, ball.transform.localPosition.x);
+            Run(1, KeyCode.UpArrow);
+            Run(1, KeyCode.RightArrow);
+            ball = Assert.Single(GameObject.FindGameObjectsWithTag("Ball"));
+            Assert.Equal(202, ball.transform.position.x);
+            Run(1, KeyCode.DownArrow);
+            Assert.Same(b.transform, ball.transform.parent);
             Run(30, KeyCode.RightArrow);
             Run(1, KeyCode.RightArrow, KeyCode.DownArrow);
             Assert.Equal("Characters", ball.transform.parent.name);
@@ -302,8 +308,10 @@ namespace Tests
             BalthazarController b = LevelWithBalthazarAt(170, 4.4f);
             GameObject cat = Find("Cat1");
             CatScript c = cat.GetComponent<CatScript>();
+            Assert.Equal(1, c.direction);
             cat.transform.position = new Vector3(178, 4.35f, 0);
             c.direction = -1;
+            typeof(Enemy).GetMethod("Flip", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(c, null);
             Run(10);
             Assert.Equal(177.8f, cat.transform.position.x, 3);
             Run(50);

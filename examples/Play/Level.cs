@@ -238,14 +238,14 @@ namespace Play
 
         static GameObject Cat(string name, float x, Transform parent)
         {
-            GameObject cat = Make.Object(name, x, 4.3f, parent);
+            GameObject cat = Make.Object(name, x, 4.35f, parent);
             cat.layer = Make.Enemies;
             Make.Sprite(cat, 0.8f, 0.6f);
             Make.Add<Animator>(cat);
             Make.Body(cat);
-            // The box sits a little below the pivot, as the body's does, so the wall probe (the box's height about the pivot) clears the floor.
+            // Standing on the floor: the box sits a little below the pivot, as the body's does, and ends at y 4, so the wall probe (the box's height about the pivot) clears the floor.
             Make.Box(cat, 0.8f, 0.6f, false, 0, -0.05f);
-            GameObject attack = Make.Object("AttackCollider", x, 4.3f, cat.transform);
+            GameObject attack = Make.Object("AttackCollider", x, 4.35f, cat.transform);
             Make.Box(attack, 0.6f, 0.5f, true, 0.5f, 0, false);
             Make.Add<StandardAttack>(attack);
             Make.Add<HitboxBehaviour>(attack);

@@ -100,8 +100,8 @@ namespace DogCommon
             }
             var g2 = GameObject.Find(g.name + "_LOOP");
 
-            Helpers.linearLoopObject(c, g, v);
-            Helpers.linearLoopObject(c, g2, v);
+            Helpers.linearLoopObject(c, g, v, vscale);
+            Helpers.linearLoopObject(c, g2, v, vscale);
 
             return true;
         }
