@@ -11,8 +11,9 @@ public class VanComing : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
+        if (!startComing) return;
         GameObject dustin = GameObject.Find("Dustin");
-        if (startComing && dustin != null)
+        if (dustin != null)
         {
             Vector3 target = new Vector3(dustin.transform.position.x + 1.5f, transform.position.y, transform.position.z);
             transform.position = Vector3.MoveTowards(transform.position, target, speed * Time.deltaTime);
