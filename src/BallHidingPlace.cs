@@ -6,6 +6,7 @@ using UnityEngine;
 public class BallHidingPlace : MonoBehaviour {
 
     public bool ballSpawned;
+    bool balthazarInside;
 
     public BallHidingPlace()
     {
@@ -15,7 +16,22 @@ public class BallHidingPlace : MonoBehaviour {
 	// Update is called once per frame
 	public void Update () {
         moveBall();
-		
+        // The key is read here, once per rendered frame: a physics callback misses a press made in
+        // a frame with no physics step.
+        if (balthazarInside && (Input.GetKeyDown(KeyCode.UpArrow) || Input.GetKeyDown(KeyCode.W) || Input.GetKeyDown(KeyCode.Joystick1Button3)))
+        {
+            if(!ballExists())
+            {
+                spawnBall();
+            }
+            else
+            {
+                // Old balls reverse their attraction before Destroy, so the player does not
+                // stay excited by a ball that is gone.
+                destroyExistingBall();
+                spawnBall();
+            }
+        }
 	}
 
     void moveBall() {
@@ -33,20 +49,15 @@ public class BallHidingPlace : MonoBehaviour {
     {
         if (collision.gameObject.name == "Balthazar")
         {
-            if(Input.GetKeyDown(KeyCode.UpArrow) || Input.GetKeyDown(KeyCode.W) || Input.GetKeyDown(KeyCode.Joystick1Button3))
-            {
-                if(!ballExists())
-                {
-                    spawnBall();
-                }
-                else
-                {
-                    // Old balls reverse their attraction before Destroy, so the player does not
-                    // stay excited by a ball that is gone.
-                    destroyExistingBall();
-                    spawnBall();
-                }
-            }
+            balthazarInside = true;
+        }
+    }
+
+    public void OnTriggerExit2D(Collider2D collision)
+    {
+        if (collision.gameObject.name == "Balthazar")
+        {
+            balthazarInside = false;
         }
     }
 

@@ -239,12 +239,13 @@ public class BalthazarController : Mob
                     isSlippery = false;
                 }
                 grounded = true;
+                groundedDelay = jumpMercy;
             } else
             {
                 isSlippery = false;
                 // Grace window: grounded stays true for jumpMercy (0.2 s, about 10 steps at 0.02
-                // s) after contact is lost. The countdown is refilled only when it runs out, so a
-                // leftover shortens the next window.
+                // s) after contact is lost. The countdown is refilled on landing and when it runs
+                // out.
                 if (grounded)
                 {
                     groundedDelay -= Time.fixedDeltaTime;
@@ -389,9 +390,8 @@ public class BalthazarController : Mob
 
     private void processJumpKeys()
     {
-        // The parentheses make frozen gate only the joystick button. Space still enters, and
-        // FallOff isn't gated by frozen.
-        if (Input.GetKey(KeyCode.Space) || (Input.GetKey(KeyCode.Joystick1Button0) && !frozen))
+        // frozen gates both keys, so a frozen dog neither jumps nor drops through a platform.
+        if ((Input.GetKey(KeyCode.Space) || Input.GetKey(KeyCode.Joystick1Button0)) && !frozen)
         {
             if (!atCheckpoint)
             {

@@ -124,8 +124,8 @@ public class CatBoss : Enemy {
 	public override void getHit(GameObject g) {
 		r.velocity = new Vector2 (0, 0);
 		// Each lost point shortens the reaction delay by 0.2 seconds, e.g. one hit on 3 health
-		// takes 0.2 off.
-		lostHealthParam = (originalHealth - health) * 0.2f;
+		// takes 0.2 off; this hit's point counts, though health drops below.
+		lostHealthParam = (originalHealth - health + 1) * 0.2f;
 		// Hearts are blanked before health is lowered, so at 2 health the first heart goes dark.
 		if (health == 2) {
 			GameObject.Find("LifeHeart1").GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Sprites/Enemies/CatBoss/catboss_nolife"); 

@@ -38,7 +38,7 @@ public class Effect : Attributable {
             duration = duration - Time.deltaTime;
         }
         elapsed = elapsed + Time.deltaTime;
-        if (duration>0) {
+        if (duration>0 || duration == FOREVER) {
             onDuration();
         } 
         // Ending needs duration strictly below 0; a frame landing exactly on 0 runs neither method

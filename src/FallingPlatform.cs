@@ -45,6 +45,7 @@ public class FallingPlatform : MonoBehaviour {
 
 	private void respawnPlatform() {
 		transform.position = startPos;
+		GetComponent<Rigidbody2D> ().velocity = Vector2.zero;
 		GetComponent<Rigidbody2D> ().isKinematic = true;
 		// Restores the Ground layer so enemies and the hero stand on it again.
 		gameObject.layer = LayerMask.NameToLayer ("Ground");

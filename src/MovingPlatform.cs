@@ -134,15 +134,14 @@ public class MovingPlatform : MonoBehaviour {
 				objectsOnPlatform.Add(collision.gameObject);
 			}
 		}
-		// Enemies are added with no grounded check, and exit never removes them. Only a disabled
-		// collider drops them.
+		// Enemies are added with no grounded check.
 		if(collision.gameObject.layer == LayerMask.NameToLayer("Enemies") && !objectsOnPlatform.Contains(collision.gameObject)){
 			objectsOnPlatform.Add(collision.gameObject);
 		}
 	}
 
 	public void OnCollisionExit2D (Collision2D collision) {
-	if(collision.gameObject.tag == "Player"){
+	if(collision.gameObject.tag == "Player" || collision.gameObject.layer == LayerMask.NameToLayer("Enemies")){
 			if(objectsOnPlatform.Contains(collision.gameObject)){
 				objectsOnPlatform.Remove(collision.gameObject);
 			}

@@ -24,9 +24,8 @@ public class RotatingEffect : Effect {
 
     override public void onDuration() {
         if (sumChange < degrees) {
-            // Dividing by startDuration again gives a per-frame step of 720*dt/time², so the full
-            // two turns take time² seconds.
-            momentaryRotationSpeed = rotationSpeed * (Time.deltaTime / startDuration);
+            // A per-frame step of 720*dt/time, so the full two turns take the effect's time.
+            momentaryRotationSpeed = rotationSpeed * Time.deltaTime;
             sumChange += momentaryRotationSpeed;
             m.transform.Rotate(new Vector3(0, 0, momentaryRotationSpeed * direction));
         }

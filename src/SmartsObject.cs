@@ -62,8 +62,8 @@ public class SmartsObject : MonoBehaviour {
         // If there is a ground in between.
         RaycastHit2D[] hits = Physics2D.RaycastAll(this.transform.position, balthazarPosition - this.transform.position, Mathf.Sqrt((balthazarPosition - this.transform.position).sqrMagnitude));
 
-        // Non-Ground hits are skipped; the first Ground collider decides, blocking unless tagged
-        // TransparentToScares.
+        // Non-Ground hits and Ground tagged TransparentToScares are skipped; any other Ground
+        // collider blocks.
         foreach (var hit in hits)
         {
             if(hit.collider.gameObject.layer == LayerMask.NameToLayer("Ground"))
@@ -72,7 +72,7 @@ public class SmartsObject : MonoBehaviour {
                 if(hit.collider.gameObject.tag != "TransparentToScares") {
                     return false;
                 }
-                return true;
+                continue;
             }
         }
 

@@ -54,7 +54,7 @@ class ThoughtFloatingTextEvent : Effect {
             GameObject.Find("GeneralSounds").GetComponent<AudioSource>().Stop();
         }
         // A new pop plays only after the previous one has finished, so the sounds never overlap.
-        if (l > lastletters && !GameObject.Find("GeneralSounds").GetComponent<AudioSource>().isPlaying) {
+        else if (l > lastletters && !GameObject.Find("GeneralSounds").GetComponent<AudioSource>().isPlaying) {
             //Start poppity
             playPopSound();
         }
@@ -121,14 +121,14 @@ class ThoughtFloatingTextEvent : Effect {
     }
 
     private void destroyThoughtBox() {
-        GameObject.Destroy(GameObject.Find("ThoughtBOX" + m.name));
+        GameObject.Destroy(t);
     }
 
 
     override public void onApply() {
         GameObject.Find("GeneralSounds").GetComponent<AudioSource>().clip = Resources.Load<AudioClip>("Sounds/Pop");
-        // This looks for the bare name "ThoughtBOX", while boxes are named with m's name added on.
-        if (GameObject.Find("ThoughtBOX") != null) {
+        // A bubble already shown over m suppresses this one.
+        if (GameObject.Find("ThoughtBOX" + m.name) != null) {
             delete = true;
             dontProcess = true;
         }

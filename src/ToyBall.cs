@@ -157,12 +157,12 @@ public class ToyBall : Attraction {
 
 	void capBallSpeed() {
 		Vector2 v = r.velocity;
-		// Only positive components are clamped; downward and leftward speeds pass unchanged.
-		if (r.velocity.y > this.speedCapY) {
-			v.y = speedCapY;
+		// Each component is clamped to its cap in both directions.
+		if (Mathf.Abs(r.velocity.y) > this.speedCapY) {
+			v.y = speedCapY * Mathf.Sign(r.velocity.y);
 		}
-		if (r.velocity.x > this.speedCapX) {
-			v.x = speedCapX;
+		if (Mathf.Abs(r.velocity.x) > this.speedCapX) {
+			v.x = speedCapX * Mathf.Sign(r.velocity.x);
 		}
 		r.velocity = v;
 	}

@@ -173,6 +173,13 @@ namespace Tests
             Assert.False(b.frozenControls);
             Run(1, KeyCode.LeftArrow);
             Assert.Equal(-5, b.r.velocity.x);
+
+            var forever = new HitKnockbackEffect(b, 1);
+            forever.setDuration(Effect.FOREVER);
+            b.applyEffect(forever);
+            Run(30, KeyCode.LeftArrow);
+            Assert.True(b.frozenControls);
+            Assert.True(b.r.velocity.x > -2.5f);
         }
     }
 

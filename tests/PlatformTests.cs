@@ -20,6 +20,7 @@ namespace Tests
             Run(120);
             Assert.Equal(startY, platform.transform.position.y);
             Assert.True(platform.GetComponent<Rigidbody2D>().isKinematic);
+            Assert.Equal(Vector2.zero, platform.GetComponent<Rigidbody2D>().velocity);
         }
 
         [Fact]
@@ -51,6 +52,14 @@ namespace Tests
             Assert.True(platform.movingLeft);
             Assert.True(platform.transform.position.x < platform.startPos.x + platform.rightRangeX + 0.03f);
             Assert.Equal(offset.x, (b.transform.position - platform.transform.position).x, 2);
+
+            GameObject cat = Find("Cat1");
+            cat.transform.position = platform.transform.position + new Vector3(0, 0.6f, 0);
+            Run(3);
+            Assert.Contains(cat, platform.objectsOnPlatform);
+            cat.transform.position = new Vector3(26, 4.35f, 0);
+            Run(3);
+            Assert.DoesNotContain(cat, platform.objectsOnPlatform);
         }
 
         [Fact]

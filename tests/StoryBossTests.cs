@@ -301,6 +301,27 @@ namespace Tests
         }
 
         [Fact]
+        public void ABubbleOverDustinHoldsOffANewOneAndAnEndingBubbleTakesOnlyItsOwnBox()
+        {
+            LevelWithBalthazarAt(48, 4.4f);
+            Dustin d = Get<Dustin>("Dustin");
+            int Boxes() => Find("Canvas").transform.Cast<Transform>().Count(t => t.name == "ThoughtBOXDustin");
+            d.applyEffect(new ThoughtFloatingTextEvent("First thought", 3, 0, Color.white));
+            d.applyEffect(new ThoughtFloatingTextEvent("Short", 0.5f, 0.5f, Color.white));
+            Run(30);
+            Assert.Equal(2, Boxes());
+            Run(30);
+            Assert.Equal(1, Boxes());
+            Assert.Equal("First thought", Get<Text>("ThoughtBOXDustin").text);
+            var late = new ThoughtFloatingTextEvent("Late", 1, 0, Color.white);
+            d.applyEffect(late);
+            Run(2);
+            Assert.DoesNotContain(late, d.activeEffects);
+            Assert.Equal(1, Boxes());
+            Assert.Empty(Host.Exceptions);
+        }
+
+        [Fact]
         public void TheFridgeOpensOnceNearbyAndOnceOpenShowsTheWhirlAndTheVictoryButton()
         {
             LevelWithBalthazarAt(381.7f, 4.4f);

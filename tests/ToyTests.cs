@@ -99,6 +99,14 @@ namespace Tests
                 if (wall.name == "LowWall" && wall.position.x == 110) wall.gameObject.tag = "TransparentToScares";
             Run(5);
             Assert.Equal(5.01f - 5 * 0.049f, b.smarts, 3);
+            // A solid wall behind the transparent one still blocks.
+            foreach (Transform wall in Find("Level").transform)
+                if (wall.name == "LowWall" && wall.position.x == 118) wall.position = new Vector3(109.5f, 4.5f, 0);
+            vacuum.transform.position = new Vector3(110.9f, 4.5f, 0);
+            b.transform.position = new Vector3(108.95f, 4.4f, 0);
+            b.smarts = 5;
+            Run(5);
+            Assert.Equal(5.005f, b.smarts, 4);
         }
 
         [Fact]
@@ -251,7 +259,9 @@ namespace Tests
         {
             BalthazarController b = LevelWithBalthazarAt(202, 4.4f);
             Run(2);
+            Time.timeScale = 0.5f; // the frame of the press has no physics step
             Run(1, KeyCode.UpArrow);
+            Time.timeScale = 1;
             Run(1);
             GameObject ball = Assert.Single(GameObject.FindGameObjectsWithTag("Ball"));
             Assert.Equal(202, ball.transform.position.x);
@@ -277,7 +287,7 @@ namespace Tests
         }
 
         [Fact]
-        public void FreeBallSlowsOnePercentAStepCapsOnlyRightAndUpSpeedsAndAHeldBallDoesNotPull()
+        public void FreeBallSlowsOnePercentAStepCapsItsSpeedEachWayAndAHeldBallDoesNotPull()
         {
             BalthazarController b = LevelWithBalthazarAt(48, 4.4f);
             Rigidbody2D r = Get<Rigidbody2D>("ToyBall");
@@ -286,10 +296,10 @@ namespace Tests
             Run(1);
             Assert.Equal(9.9f, r.velocity.x, 4);
             Assert.Equal(9.9f - Gravity, r.velocity.y, 4);
-            r.velocity = new Vector2(-20, -5);
+            r.velocity = new Vector2(-20, -20);
             Run(1);
-            Assert.Equal(-19.8f, r.velocity.x, 4);
-            Assert.Equal(-4.95f - Gravity, r.velocity.y, 4);
+            Assert.Equal(-9.9f, r.velocity.x, 4);
+            Assert.Equal(-9.9f - Gravity, r.velocity.y, 4);
             r.transform.position = new Vector3(206, 4.25f, 0);
             r.velocity = Vector2.zero;
             b.transform.position = new Vector3(205.6f, 4.4f, 0);

@@ -124,7 +124,7 @@ namespace DogCommon
 
             var length = text.Length;
 
-            if (length < 120)
+            if (length < 110)
             {
                 boxsize[0] = (length + 10) * LETTER_WIDTH;
             }
@@ -231,7 +231,7 @@ namespace DogCommon
         {
             if (r.material.color.a < 1)
             {
-                r.material.color += new Vector4(0, 0, 0, t);
+                r.material.color += new Color(0, 0, 0, t);
             }
         }
 
