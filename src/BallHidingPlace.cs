@@ -17,8 +17,8 @@ public class BallHidingPlace : MonoBehaviour {
 	public void Update () {
         moveBall();
         // The key is read here, once per rendered frame: a physics callback misses a press made in
-        // a frame with no physics step.
-        if (balthazarInside && (Input.GetKeyDown(KeyCode.UpArrow) || Input.GetKeyDown(KeyCode.W) || Input.GetKeyDown(KeyCode.Joystick1Button3)))
+        // a frame with no physics step. While the quit menu has time stopped, the press is ignored.
+        if (balthazarInside && Time.timeScale > 0 && (Input.GetKeyDown(KeyCode.UpArrow) || Input.GetKeyDown(KeyCode.W) || Input.GetKeyDown(KeyCode.Joystick1Button3)))
         {
             if(!ballExists())
             {

@@ -259,6 +259,11 @@ namespace Tests
         {
             BalthazarController b = LevelWithBalthazarAt(202, 4.4f);
             Run(2);
+            GameObject level = Assert.Single(GameObject.FindGameObjectsWithTag("Ball"));
+            Time.timeScale = 0; // the quit menu stops time
+            Run(1, KeyCode.UpArrow);
+            Run(1);
+            Assert.Same(level, Assert.Single(GameObject.FindGameObjectsWithTag("Ball")));
             Time.timeScale = 0.5f; // the frame of the press has no physics step
             Run(1, KeyCode.UpArrow);
             Time.timeScale = 1;
