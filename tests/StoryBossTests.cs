@@ -9,7 +9,7 @@ using static Tests.Game;
 
 namespace Tests
 {
-    /// <summary>Issue 8: the story with Dustin, the cat boss fight, the homing cat and the fridge portal.</summary>
+    /// <summary>The story with Dustin, the cat boss fight, the homing cat and the fridge portal.</summary>
     public class StoryBossTests
     {
         static HouseDustinMeetingBehaviour Meeting => Get<HouseDustinMeetingBehaviour>("MeetingCollider");

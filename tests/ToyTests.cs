@@ -4,7 +4,7 @@ using static Tests.Game;
 
 namespace Tests
 {
-    /// <summary>Issue 7: smarts, scares, attractions, the toy rope, the toy ball and the cat enemies.</summary>
+    /// <summary>Smarts, scares, attractions, the toy rope, the toy ball and the cat enemies.</summary>
     public class ToyTests
     {
         const float Gravity = 9.81f * 0.02f;
