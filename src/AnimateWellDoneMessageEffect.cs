@@ -11,11 +11,11 @@ class AnimateWellDoneMessageEffect : Effect
     bool displayed;
 
     /// <summary>
-    /// v is the duration in seconds.
+    /// duration is in seconds.
     /// </summary>
-    public AnimateWellDoneMessageEffect(float v)
+    public AnimateWellDoneMessageEffect(float duration)
     {
-        setDuration(v);
+        setDuration(duration);
     }
 
     public override void onApply()

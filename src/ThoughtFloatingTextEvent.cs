@@ -17,10 +17,10 @@ class ThoughtFloatingTextEvent : Effect {
     public Color tc;
     float lastletters;
 
-    public ThoughtFloatingTextEvent(string v1, float duration, float delay, Color tc, bool higher = false) {
+    public ThoughtFloatingTextEvent(string thought, float duration, float delay, Color tc, bool higher = false) {
         this.description = "thought";
         this.higher = higher;
-        this.thought = v1;
+        this.thought = thought;
         this.delay = delay;
         // The given duration counts from when the text appears, not from when the effect starts.
         this.duration = delay + duration;
