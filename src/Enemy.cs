@@ -26,7 +26,7 @@ public class Enemy : Mob {
 		r = GetComponent<Rigidbody2D>();
 		a = GetComponent<Animator>();
 		// Registers with the game loop so its effects are driven each step.
-		GameObject.Find ("GameLoop").GetComponent<GameLoop>().m.Add ((Mob)this);
+		GameObject.Find ("GameLoop").GetComponent<GameLoop>().m.Add (this);
 	}
 
 	public virtual void specialHitEffect(BalthazarController b) {

@@ -117,8 +117,8 @@ public class GameLoop : MonoBehaviour {
 	}
 
 	void Start () {
-		m.Add ((Mob)GameObject.Find ("Balthazar").GetComponent<BalthazarController> ());
-		m.Add ((Mob)GameObject.Find ("Dustin").GetComponent<Dustin> ());
+		m.Add (GameObject.Find ("Balthazar").GetComponent<BalthazarController> ());
+		m.Add (GameObject.Find ("Dustin").GetComponent<Dustin> ());
 	}
 	
 	// Update is called once per frame

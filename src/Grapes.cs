@@ -58,6 +58,6 @@ public class Grapes : Hazard {
 		}
 		// The velocity is rotated by this object's rotation, so a tilted spawner fires along its
 		// own down axis at 6 units per second.
-		g.startVelocity = (Vector2)transform.TransformDirection(gravity);
+		g.startVelocity = transform.TransformDirection(gravity);
 	}
 }
