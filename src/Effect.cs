@@ -21,7 +21,7 @@ public class Effect : Attributable {
     public string description = "effect";
     public int type;
 
-    new public static int CriticalEffect;
+    public static int CriticalEffect;
 
     public void setDuration(float d) {
         duration = d;
